@@ -81,13 +81,12 @@ public class PlayerManager {
     private Player GetPlayerWithID(int playerId) => players.FirstOrDefault(p => p.playerID == playerId);
 
     // Seats a player as the game does when one joins.
-    public Player AddPlayer(int teamID, bool isMine) {
+    public void AddPlayer(int teamID, bool isMine) {
         var player = new GameObject().AddComponent<Player>();
         player.playerID = players.Count;
         player.teamID = teamID;
         player.data.view.IsMine = isMine;
         players.Add(player);
-        return player;
     }
 }
 
