@@ -62,13 +62,12 @@ namespace CardsPlusPlugin.Utils {
         /// <param name="selectedCallback">Invoked with the clicked player.</param>
         public static void Instantiate(GameObject selectorPrefab, Action<Player> selectedCallback) {
             Clear();
-            // Holds the local player's team ID, not a player ID; with no local player it falls
-            // back to 0, so team 0 is excluded.
-            int localPlayerID = PlayerManager.instance.players.Where((Player p) => p.data.view.IsMine).Select((Player p) => p.teamID).FirstOrDefault();
+            // With no local player this falls back to 0, so team 0 is excluded.
+            int localTeamID = PlayerManager.instance.players.Where((Player p) => p.data.view.IsMine).Select((Player p) => p.teamID).FirstOrDefault();
 
             // Apply a selector to each player.
             foreach (var player in PlayerManager.instance.players) {
-                if (CardsPlus.allowSelfTargeting.Value || player.teamID != localPlayerID) {
+                if (CardsPlus.allowSelfTargeting.Value || player.teamID != localTeamID) {
                     var newSelector = Instantiate(selectorPrefab, player.transform).GetComponent<PlayerSelector>();
                     // Every selector clears all selectors after reporting, so only the first click
                     // counts.
